@@ -12,15 +12,13 @@ namespace Structogram.Model
             string fullCode = "";
             command = label;
     
-            // FormatLabel is called on the label, but the loop condition written below uses the
-            // raw label, not this result.
             string code = FormatLabel(label);
             command = new string(' ', indent * 2) + "do\n" + new string(' ', indent * 2) + "{\n";
             indent++;
             CreateCode(child2, ref fullCode, ref indent);
             // The closing brace uses indent-1 levels because indent was raised for the body, so
             // "}" lines up with "do".
-            command = command + fullCode + new string(' ', indent * 2-2) + "} while (" + label + ");\n";
+            command = command + fullCode + new string(' ', indent * 2-2) + "} while (" + code + ");\n";
     
             return command;
         }

@@ -19,10 +19,8 @@ namespace Structogram.Model
         {
             string fullCode = "";
             command = label;
-            // The ".." in the pattern is two unescaped regex dots, so any two characters match
-            // between the bounds.
-            string forPatternWithStep = variablePattern + @"\s*=\s*(" + variablePattern + "|" + @"\d+)..(" + variablePattern + "|" + @"\d+)" + @"\s*\([-+]?\d+\)";
-            string forPatternWithoutStep = variablePattern + @"\s*=\s*(" + variablePattern + "|" + @"\d+)..(" + variablePattern + "|" + @"\d+)";
+            string forPatternWithStep = variablePattern + @"\s*=\s*(" + variablePattern + "|" + @"\d+)\.\.(" + variablePattern + "|" + @"\d+)" + @"\s*\([-+]?\d+\)";
+            string forPatternWithoutStep = variablePattern + @"\s*=\s*(" + variablePattern + "|" + @"\d+)\.\.(" + variablePattern + "|" + @"\d+)";
             Regex forStepReg = new Regex(forPatternWithStep, RegexOptions.IgnoreCase);
 
             // The step form is tested first, since the pattern without a step also matches labels

@@ -33,7 +33,7 @@ namespace Structogram.Model
             command = Regex.Replace(command, @"=\s*igaz\s*$", "= true");
             command = Regex.Replace(command, @"=\s*hamis\s*$", "= false");
             string varTypeAssignPattern = @"[a-z]+(\[.*\])?\s+" + variablePattern + @"\s*=.+$";
-            string varAssignPattern = variablePattern + @"\s*=.*$";
+            string varAssignPattern = @"^\s*" + variablePattern + @"\s*=.*$";
             string varTypePattern = @"[a-z]+(\[.*\])?\s+" + variablePattern + @"\s*$";
             string multiVarTypePattern = @"[a-z]+(\[.*\])?\s+" + variablePattern + @"\s*(,\s*" + variablePattern + ")+$";
             string varArrayTypeAssignPattern = @"[a-z]+\s+" + varArrayPattern + @"\s*=.+$";

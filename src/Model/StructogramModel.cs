@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Structogram.Model;
 
 namespace Structogram.Model
@@ -397,16 +398,15 @@ namespace Structogram.Model
         /// Converts the label to C operators by plain text replacement in this order. Every "=" is
         /// doubled first, and the last four replacements fold the results back. For example,
         /// "a&lt;=b" becomes "a&lt;==b" and then "a&lt;=b", and "a==b" becomes "a====b" and then
-        /// "a==b". The keywords are also replaced inside longer words, for example "for" becomes
-        /// "f||".
+        /// "a==b". The keywords are replaced only as whole words, so "sor" stays "sor".
         /// </summary>
         public string FormatLabel(string label)
         {
             label = label.Replace("=", "==");
-            label = label.Replace("and", "&&");
-            label = label.Replace("és", "&&");
-            label = label.Replace("or", "||");
-            label = label.Replace("vagy", "||");
+            label = Regex.Replace(label, @"\band\b", "&&");
+            label = Regex.Replace(label, @"\bés\b", "&&");
+            label = Regex.Replace(label, @"\bor\b", "||");
+            label = Regex.Replace(label, @"\bvagy\b", "||");
             label = label.Replace("<==", "<=");
             label = label.Replace(">==", ">=");
             label = label.Replace("!==", "!=");

@@ -281,8 +281,8 @@ namespace Structogram.View
         {
             string input = this.command.Text;
             string idNum = "[a-zA-Z_][a-zA-Z_0-9]*";
-            string pattern = idNum + "\\s*=\\s*(" + idNum + "|\\d+)..(" + idNum + "|\\d+)\\s*\\([-+]?\\d+\\)";
-            string pattern2 = idNum + "\\s*=\\s*(" + idNum + "|\\d+)..(" + idNum + "|\\d+)";
+            string pattern = idNum + "\\s*=\\s*(" + idNum + "|\\d+)\\.\\.(" + idNum + "|\\d+)\\s*\\([-+]?\\d+\\)";
+            string pattern2 = idNum + "\\s*=\\s*(" + idNum + "|\\d+)\\.\\.(" + idNum + "|\\d+)";
 
             Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
             Match m = reg.Match(input);

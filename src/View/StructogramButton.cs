@@ -49,7 +49,7 @@ namespace Structogram.View
         private void DrawSequence(PaintEventArgs e)
         {
             Rectangle rec = new Rectangle(0, 0, this.Width, this.Height);
-            ControlPaint.DrawBorder(e.Graphics, rec, Color.Black, this.left, ButtonBorderStyle.Inset, Color.Black, this.top, ButtonBorderStyle.Inset, Color.Black, this.right, ButtonBorderStyle.Inset, Color.Black, this.bottom, ButtonBorderStyle.Inset);
+            ControlPaint.DrawBorder(e.Graphics, rec, Color.Black, this.left, ButtonBorderStyle.Solid, Color.Black, this.top, ButtonBorderStyle.Solid, Color.Black, this.right, ButtonBorderStyle.Solid, Color.Black, this.bottom, ButtonBorderStyle.Solid);
             this.WriteText(e, rec);
             DoubleBuffered = true;
         }

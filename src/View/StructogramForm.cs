@@ -293,17 +293,19 @@ namespace Structogram.View
             {
                 FileIO fileIO = new FileIO();
                 width = 300;
-                var result = fileIO.ReadTreeFromFile(saveFileDialog.FileName, ref widthRatios, ref width);
+                Dictionary<int, float> ratios = widthRatios;
+                var result = fileIO.ReadTreeFromFile(saveFileDialog.FileName, ref ratios, ref width);
                 defaultFileName = saveFileDialog.SafeFileName.Substring(0,saveFileDialog.SafeFileName.Length - 4);
-                // Maxid is the largest ID found in the file, so the next inserted node starts
-                // above it.
-                id = fileIO.Maxid+1;
                 // The width read from the file is applied before the result is checked, so it also
                 // takes effect when loading returns null.
                 this.splitContainer.SplitterDistance = width;
                 if (result != null)
                 {
                     tree = result;
+                    // Maxid is the largest ID found in the file, so the next inserted node starts
+                    // above it. A failed load keeps the open diagram's ids and ratios.
+                    id = fileIO.Maxid+1;
+                    widthRatios = ratios;
                     CreateContextMenu();
                     PaintTree(start);
                     saved = true;
@@ -421,12 +423,14 @@ namespace Structogram.View
                 tree.AddHeader();
                 CreateContextMenu();
                 PaintTree(start);
+                saved = false;
             }
             else if(menuitem.Text.Equals("Fejléc törlése") )
             {
                 tree.RemoveHeader();
                 CreateContextMenu();
                 PaintTree(start);
+                saved = false;
             }
         }
 
@@ -481,6 +485,7 @@ namespace Structogram.View
                     tree.Label = textBox.Text;
                     CreateContextMenu();
                     PaintTree(start);
+                    saved = false;
                 }
             }
         }
@@ -548,6 +553,12 @@ namespace Structogram.View
                 // the full height of the panel.
                 Bitmap bitmap = new Bitmap(width,splitContainer.Panel1.Height);
                 splitContainer.Panel1.DrawToBitmap(bitmap, new Rectangle(0, 0, width, splitContainer.Panel1.Height));
+                // Mono's DrawToBitmap paints only the panel itself, so each block is drawn at its
+                // own bounds as well.
+                foreach (Control control in splitContainer.Panel1.Controls)
+                {
+                    control.DrawToBitmap(bitmap, control.Bounds);
+                }
                 bitmap.Save(saveFileDialog.FileName,System.Drawing.Imaging.ImageFormat.Jpeg);
             }
         }
@@ -654,7 +665,6 @@ namespace Structogram.View
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.AutoSize = true;
             this.BackColor = System.Drawing.Color.Cornsilk;
             this.ClientSize = new System.Drawing.Size(800, 600);
             this.Resize += new System.EventHandler(this.Form1_Resize);
@@ -1242,6 +1252,7 @@ namespace Structogram.View
 
             ToolTip tip = new ToolTip();
             tip.AutoPopDelay = 30000;
+            tip.ShowAlways = true;
             tip.SetToolTip(button, tooltip + header);
         }
 
