@@ -119,6 +119,8 @@ namespace Structogram.Tests
         {
             StructogramModel tree = AllTypesTree();
             StructogramModel body = Find(tree, 9);
+            // Inserted after a block that already has a follower, then the follower is deleted.
+            tree.InsertNode(4, Positions.After, Types.Sequence, "y := 6", 14, tree);
 
             tree.DeleteNode(9, tree);
             tree.DeleteNode(7, tree);
@@ -129,10 +131,11 @@ namespace Structogram.Tests
             Assert.Equal(7, ((IfElse)Find(tree, 5)).ChildFalse.ID);
 
             tree.DeleteNode(5, tree);
-            Assert.Same(loop, tree.Child.Child);
+            Assert.Equal(14, tree.Child.Child.ID);
+            Assert.Same(loop, tree.Child.Child.Child);
             Assert.Null(Find(tree, 6));
 
-            foreach (int id in new[] { 4, 8, 10, 12 })
+            foreach (int id in new[] { 4, 14, 8, 10, 12 })
             {
                 tree.DeleteNode(id, tree);
             }

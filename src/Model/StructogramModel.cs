@@ -71,7 +71,7 @@ namespace Structogram.Model
         {
             if (newChild != null)
             {
-                newChild.child = this.child;
+                newChild.Child = this.child;
                 newChild.parent = this;
                 this.child = newChild;
             }

@@ -295,15 +295,13 @@ namespace Structogram.View
                 width = 300;
                 Dictionary<int, float> ratios = widthRatios;
                 var result = fileIO.ReadTreeFromFile(saveFileDialog.FileName, ref ratios, ref width);
-                defaultFileName = saveFileDialog.SafeFileName.Substring(0,saveFileDialog.SafeFileName.Length - 4);
-                // The width read from the file is applied before the result is checked, so it also
-                // takes effect when loading returns null.
-                this.splitContainer.SplitterDistance = width;
                 if (result != null)
                 {
+                    defaultFileName = saveFileDialog.SafeFileName.Substring(0,saveFileDialog.SafeFileName.Length - 4);
+                    this.splitContainer.SplitterDistance = width;
                     tree = result;
                     // Maxid is the largest ID found in the file, so the next inserted node starts
-                    // above it. A failed load keeps the open diagram's ids and ratios.
+                    // above it. A failed load keeps the open diagram's ids, ratios, width and name.
                     id = fileIO.Maxid+1;
                     widthRatios = ratios;
                     CreateContextMenu();
