@@ -61,6 +61,11 @@ namespace Structogram.Tests
             Assert.StartsWith("for (int j = 10; j >= 2; j = j-2)\n", ForLoop("j = 10..2 (-2)", ""));
             Assert.StartsWith("for (int k = a; k <= b; k = k+3)\n", ForLoop("k = a..b (+3)", ""));
             Assert.StartsWith("for (i = 1 to 10)\n", ForLoop("i = 1 to 10", ""));
+
+            // A variable declared before the loop stays declared after it.
+            Assert.Equal("int n;\n", Statement("int n"));
+            ForLoop("n = 1..3", "");
+            Assert.Equal("n = 5;\n", Statement("n := 5"));
         }
 
         [Fact]

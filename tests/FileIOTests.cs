@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Structogram.Model;
@@ -50,6 +51,20 @@ namespace Structogram.Tests
             Assert.True(read.HasHeader());
             Assert.Equal(Nodes(tree), Nodes(read));
             Assert.Empty(ratios);
+
+            // A fractional ratio survives a culture with a decimal comma.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("hu-HU");
+                new FileIO().WriteTreeToFile(tree, 13, fname, new Dictionary<int, float> { { 5, 62.5f } }, 300);
+                read = new FileIO().ReadTreeFromFile(fname, ref ratios, ref width);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal(62.5f, ratios[5]);
         }
 
         [Fact]

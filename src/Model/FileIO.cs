@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using System.IO;
@@ -37,8 +38,9 @@ namespace Structogram.Model
             foreach (KeyValuePair<int, float> entry in widthRatios)
             {
                 // Each ratio is written as "key,value;", so the line ends with a trailing ';' and
-                // the reader skips the last empty piece.
-                fileWriter.Write(entry.Key + "," + entry.Value + ";");
+                // the reader skips the last empty piece. The value is written and read with the
+                // invariant culture, so a decimal comma cannot split it.
+                fileWriter.Write(entry.Key + "," + entry.Value.ToString(CultureInfo.InvariantCulture) + ";");
             }
             fileWriter.Write(fileWriter.NewLine);
             // WriteNode's return value is ignored; it is only a callback that writes one line for
@@ -121,7 +123,7 @@ namespace Structogram.Model
                 for (int i = 0; i < pairs.Length - 1; i++)
                 {
                     string[] pair = pairs[i].Split(',');
-                    widthRatios.Add(int.Parse(pair[0]), float.Parse(pair[1]));
+                    widthRatios.Add(int.Parse(pair[0]), float.Parse(pair[1], CultureInfo.InvariantCulture));
                 }
 
                 // Lines are indexed by node id, so every id in the file must be from 0 to maxid. A
@@ -130,7 +132,6 @@ namespace Structogram.Model
                 while ((line = fileReader.ReadLine()) != null)
                 {
                     string[] data = line.Split(';');
-                    // The early return here leaves fileReader open.
                     if (data.Length < 3)
                     {
                         MessageBox.Show("A fájl szerkezete nem megfelelő!");
@@ -140,18 +141,18 @@ namespace Structogram.Model
                     lines[index] = data;
                 }
 
-                // The root is either id 0 or id 1. Its label keeps the escape character in place
-                // of ';', unlike the other nodes.
+                // The root is either id 0 or id 1. Its label gets its ';' characters back, like
+                // the other nodes.
                 if (lines[0] != null)
                 {
                     tree = new Sequence(0);
-                    tree.Label = lines[0][2];
+                    tree.Label = Regex.Replace(lines[0][2], "\u00c8", ";");
                     tree.Child = CreateChild(int.Parse(lines[0][3]));
                 }
                 else
                 {
                     tree = new Sequence(1);
-                    tree.Label = lines[1][2];
+                    tree.Label = Regex.Replace(lines[1][2], "\u00c8", ";");
                     tree.Child = CreateChild(int.Parse(lines[1][3]));
                 }
 
@@ -161,6 +162,11 @@ namespace Structogram.Model
             {
                 MessageBox.Show("Nem megfelelő a fájl szerkezete!");
                 return null;
+            }
+            finally
+            {
+                // Closes the file also after an early return or a parse error.
+                fileReader?.Close();
             }
 
 
@@ -314,10 +320,11 @@ namespace Structogram.Model
         /* FelhasználóiBeállítások betöltése */
         public static void LoadSettings(ref UserSettings settings)
         {
+            FileStream fr = null;
             try
             {
                 XmlSerializer sr = new XmlSerializer(typeof(UserSettings));
-                FileStream fr = new FileStream("config.xml", FileMode.Open);
+                fr = new FileStream("config.xml", FileMode.Open);
                 XmlReaderSettings readerSettings = new XmlReaderSettings();
                 // DTDs are prohibited and no resolver is set, so the settings file cannot pull in
                 // external entities.
@@ -331,7 +338,9 @@ namespace Structogram.Model
             catch (Exception)
             {
                 // Any read or parse failure falls back to the default settings, including the case
-                // where the file is missing.
+                // where the file is missing. A file that fails to parse is closed, so it can be
+                // saved again.
+                fr?.Close();
                 settings = new UserSettings();
             }
         }

@@ -31,6 +31,7 @@ namespace Structogram.Model
             Match forNonStepMatch = forNonStepReg.Match(command);
 
             string variable = "";
+            bool added = false;
             if (forStepMatch.Success)
             {
                 string[] commands = command.Split('=');
@@ -62,7 +63,8 @@ namespace Structogram.Model
                 }
                 // The loop variable is registered as int while the body is generated, so
                 // assignments to it inside the loop are not declared again.
-                if (!Sequence.variableType.ContainsKey(variable)) Sequence.variableType.Add(variable, "int");
+                added = !Sequence.variableType.ContainsKey(variable);
+                if (added) Sequence.variableType.Add(variable, "int");
             }
             else if (forNonStepMatch.Success)
             {
@@ -77,7 +79,8 @@ namespace Structogram.Model
                     bounds[0] = bounds[0].Trim();
                     bounds[1] = bounds[1].Trim();
                 }
-                if (!Sequence.variableType.ContainsKey(variable)) Sequence.variableType.Add(variable, "int");
+                added = !Sequence.variableType.ContainsKey(variable);
+                if (added) Sequence.variableType.Add(variable, "int");
                 command = new string(' ', indent * 2) + "for (int " + variable + " = " + bounds[0] + "; " + variable + " <= " + bounds[1] + "; " + variable + " = " + variable + " " + step + ")\n" + new string(' ', indent * 2) + "{\n";
             }
             else
@@ -89,8 +92,9 @@ namespace Structogram.Model
             CreateCode(child2, ref fullCode, ref indent);
             command = command + fullCode + new string(' ', indent * 2-2) + "}\n";
 
-            // Unregistered after the body, because the variable is scoped to the loop in C++.
-            if (Sequence.variableType.ContainsKey(variable)) Sequence.variableType.Remove(variable);
+            // Unregistered after the body, because the variable is scoped to the loop in C++. A
+            // variable declared before the loop stays registered.
+            if (added) Sequence.variableType.Remove(variable);
 
             return command;
         }

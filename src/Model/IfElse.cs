@@ -46,8 +46,7 @@ namespace Structogram.Model
             string fullCodefalse = "";
 
             string code = FormatLabel(label);
-            // The "{" after the condition ends in \r\n, while the other lines end in \n.
-            command = new string(' ', indent * 2) + "if (" + code + ")\n" + new string(' ', indent * 2) + "{\r\n";
+            command = new string(' ', indent * 2) + "if (" + code + ")\n" + new string(' ', indent * 2) + "{\n";
             indent++;
             // Both branches share the same indent variable, because CreateCode takes it by ref.
             // Whatever the true branch leaves in it carries into the false branch and the closing

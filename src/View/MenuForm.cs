@@ -400,11 +400,13 @@ namespace Structogram.View
         }
 
         /// <summary>
-        /// Builds a new panel and slider on each call; trackBar then points to the latest one,
-        /// which OK reads. The range is 0..100 with a tick every 10 and starts at 50.
+        /// Builds a new panel and slider on each call, in place of the previous one; trackBar then
+        /// points to the latest one, which OK reads. The range is 0..100 with a tick every 10 and
+        /// starts at 50.
         /// </summary>
         public void WidthDivider()
         {
+            this.RemoveWidthDivider();
             this.trackBarPanel = new TableLayoutPanel();
             this.trackBarPanel.ColumnCount = 1;
             this.trackBarPanel.Location = new Point(160, 130);
@@ -433,7 +435,9 @@ namespace Structogram.View
 
         public void CreateToolTip()
         {
-            this.toolTip = new ToolTip();
+            // The tool tip belongs to components, so it is disposed with the form.
+            this.components = new System.ComponentModel.Container();
+            this.toolTip = new ToolTip(this.components);
             // 30000 ms keeps the For-condition hint visible for 30 seconds.
             this.toolTip.AutoPopDelay = 30000;
         }

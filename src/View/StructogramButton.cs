@@ -60,8 +60,8 @@ namespace Structogram.View
             // Two diagonals from half height at each side to the bottom, each Height/2 wide. For
             // example, with Width 200 and Height 40 the lines are (0,20)-(20,40) and
             // (180,40)-(200,20).
-            e.Graphics.DrawLine(new Pen(Color.Black), 0, this.Height / 2, this.Height / 2, this.Height);
-            e.Graphics.DrawLine(new Pen(Color.Black), this.Width - this.Height / 2, this.Height, this.Width, this.Height / 2);
+            e.Graphics.DrawLine(Pens.Black, 0, this.Height / 2, this.Height / 2, this.Height);
+            e.Graphics.DrawLine(Pens.Black, this.Width - this.Height / 2, this.Height, this.Width, this.Height / 2);
         }
 
         private void DrawHeader(PaintEventArgs e)
@@ -73,13 +73,15 @@ namespace Structogram.View
             path.AddArc(new RectangleF(this.Width - 25, 0, 20, this.Height - 20), 270, 180);
             path.AddLine(new PointF(10, this.Height - 20), new PointF(this.Width - 20, this.Height - 20));
             path.AddArc(new RectangleF(0, 0, 20, this.Height - 20), 90, 180);
-            e.Graphics.DrawLine(new Pen(Color.Black), this.Width / 2, this.Height - 20, this.Width / 2, this.Height);
+            e.Graphics.DrawLine(Pens.Black, this.Width / 2, this.Height - 20, this.Width / 2, this.Height);
             SolidBrush brush = new SolidBrush(this.drawColor);
             // Filled before the outline is drawn, so the outline stays visible.
             e.Graphics.FillPath(brush, path);
             e.Graphics.DrawPath(Pens.Black, path);
             this.BackColor = Color.DarkGray;
             this.WriteText(e, new RectangleF(10, 0, this.Width - 20, this.Height - 20));
+            brush.Dispose();
+            path.Dispose();
 
         }
 
@@ -92,7 +94,10 @@ namespace Structogram.View
             StringFormat format = new StringFormat();
             format.Alignment = StringAlignment.Center;
             format.LineAlignment = StringAlignment.Center;
-            e.Graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), rec, format);
+            SolidBrush brush = new SolidBrush(this.ForeColor);
+            e.Graphics.DrawString(this.Text, this.Font, brush, rec, format);
+            brush.Dispose();
+            format.Dispose();
 
         }
 

@@ -82,6 +82,7 @@ namespace Structogram.View
             menuForm = new MenuForm(menuModel, button, settings);
             menuForm.FormClosed += MenuFormClosed;
             menuForm.ShowDialog();
+            menuForm.Dispose();
         }
 
 
@@ -485,6 +486,8 @@ namespace Structogram.View
                     PaintTree(start);
                     saved = false;
                 }
+                toolTip.Dispose();
+                form.Dispose();
             }
         }
 
@@ -558,6 +561,7 @@ namespace Structogram.View
                     control.DrawToBitmap(bitmap, control.Bounds);
                 }
                 bitmap.Save(saveFileDialog.FileName,System.Drawing.Imaging.ImageFormat.Jpeg);
+                bitmap.Dispose();
             }
         }
 
@@ -976,7 +980,8 @@ namespace Structogram.View
         /// </summary>
         public void PaintTree(Tuple<float, float> startPoint)
         {
-            using (var graphics = Graphics.FromImage(new Bitmap(1, 1)))
+            using (var bitmap = new Bitmap(1, 1))
+            using (var graphics = Graphics.FromImage(bitmap))
             {
                 // The row height follows the font: the measured height of one letter plus 15. The
                 // header is 20 taller than a row. For example, a height of 16 gives 31 and 51.
@@ -1002,6 +1007,8 @@ namespace Structogram.View
             this.Invoke(
                 (MethodInvoker)(() => {
                     this.SuspendLayout();
+                    // The old buttons are disposed, not only removed, so their handles are freed.
+                    while (this.splitContainer.Panel1.Controls.Count > 0) this.splitContainer.Panel1.Controls[0].Dispose();
                     this.splitContainer.Panel1.Controls.Clear();
                     // The container stays hidden while all its buttons are removed and recreated,
                     // and is shown again after the loop.
@@ -1161,7 +1168,8 @@ namespace Structogram.View
             // A non-empty header is as wide as its text plus 30. An empty header is 200 wide.
             if(header.Text != null && !(header.Text.Equals("")))
             {
-                using (var graphics = Graphics.FromImage(new Bitmap(1, 1)))
+                using (var bitmap = new Bitmap(1, 1))
+                using (var graphics = Graphics.FromImage(bitmap))
                 {
                     SizeF size1 = graphics.MeasureString(header.Text, header.Font);
                     header.Width = (int)size1.Width + 30;
@@ -1252,6 +1260,8 @@ namespace Structogram.View
             tip.AutoPopDelay = 30000;
             tip.ShowAlways = true;
             tip.SetToolTip(button, tooltip + header);
+            // The tip goes with its button, which the next repaint disposes.
+            button.Disposed += delegate { tip.Dispose(); };
         }
 
         /// <summary>
