@@ -60,9 +60,9 @@ namespace Structogram.Model
         {
             // Semicolons in the label are swapped for this character so they don't split the
             // fields; CreateChild swaps them back.
-            char newline = '\u00c8';
-            string sNewline = newline.ToString();
-            string label = Regex.Replace(node.Label, ";", sNewline);
+            char substitute = '\u00c8';
+            string sSubstitute = substitute.ToString();
+            string label = Regex.Replace(node.Label, ";", sSubstitute);
 
             // The exact-type checks mean a node whose type is not listed writes no line at all.
             if (node.GetType() == typeof(Sequence))
@@ -104,21 +104,21 @@ namespace Structogram.Model
                 maxid = int.Parse(line);
 
                 line = fileReader.ReadLine();
-                string[] nmb;
+                string[] ratioParts;
                 string[] pairs;
                 // The "Width:" line is optional. Without it the second line is read as the ratios
                 // line.
                 if (line.Contains("Width:"))
                 {
-                    string[] wid = line.Split(':');
+                    string[] widthParts = line.Split(':');
                     // The width is parsed as an int, although it is written from a float. A value
                     // with a fraction throws and is reported as a bad file.
-                    structogramWidth = int.Parse(wid[1].Trim());
+                    structogramWidth = int.Parse(widthParts[1].Trim());
                     line = fileReader.ReadLine();
                 }
 
-                nmb = line.Split(':');
-                pairs = nmb[1].Split(';');
+                ratioParts = line.Split(':');
+                pairs = ratioParts[1].Split(';');
                 // The last split piece is skipped because the trailing ';' leaves it empty.
                 for (int i = 0; i < pairs.Length - 1; i++)
                 {
@@ -196,22 +196,22 @@ namespace Structogram.Model
                 return null;
             }
 
-            char c = '\u00c8';
-            string s = c.ToString();
+            char substitute = '\u00c8';
+            string sSubstitute = substitute.ToString();
 
             StructogramModel node = null;
             if (lines[id][1].Equals("Sequence"))
             {
                 node = new Sequence(id) as StructogramModel;
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, s, ";");
+                node.Label = Regex.Replace(node.Label, sSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
             }
             else if (lines[id][1].Equals("IfElse"))
             {
                 node = new IfElse(id) as StructogramModel;
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, s, ";");
+                node.Label = Regex.Replace(node.Label, sSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
                 (node as IfElse).ChildTrue = CreateChild(int.Parse(lines[id][4]));
                 (node as IfElse).ChildFalse = CreateChild(int.Parse(lines[id][5]));
@@ -220,7 +220,7 @@ namespace Structogram.Model
             {
                 node = new While(id) as StructogramModel;
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, s, ";");
+                node.Label = Regex.Replace(node.Label, sSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
                 (node as While).Child2 = CreateChild(int.Parse(lines[id][4]));
             }
@@ -228,7 +228,7 @@ namespace Structogram.Model
             {
                 node = new DoWhile(id) as StructogramModel;
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, s, ";");
+                node.Label = Regex.Replace(node.Label, sSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
                 (node as DoWhile).Child2 = CreateChild(int.Parse(lines[id][4]));
             }
@@ -236,7 +236,7 @@ namespace Structogram.Model
             {
                 node = new For(id) as StructogramModel;
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, s, ";");
+                node.Label = Regex.Replace(node.Label, sSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
                 (node as For).Child2 = CreateChild(int.Parse(lines[id][4]));
             }

@@ -42,8 +42,8 @@ namespace Structogram.Model
         /* Elágazás struktogram kód formázása, kiírásra előkészítés */
         public override string FormatCode(int indent)
         {
-            string fullCodetrue = "";
-            string fullCodefalse = "";
+            string fullCodeTrue = "";
+            string fullCodeFalse = "";
 
             string code = FormatLabel(label);
             command = new string(' ', indent * 2) + "if (" + code + ")\n" + new string(' ', indent * 2) + "{\n";
@@ -51,11 +51,11 @@ namespace Structogram.Model
             // Both branches share the same indent variable, because CreateCode takes it by ref.
             // Whatever the true branch leaves in it carries into the false branch and the closing
             // braces.
-            CreateCode(childTrue, ref fullCodetrue, ref indent);
-            CreateCode(childFalse, ref fullCodefalse, ref indent);
+            CreateCode(childTrue, ref fullCodeTrue, ref indent);
+            CreateCode(childFalse, ref fullCodeFalse, ref indent);
             // This guard keeps indent*2-2 from being negative, which would make new string throw.
             if (indent == 0) indent = 1;
-            command = command + fullCodetrue + new string(' ', indent * 2-2) + "}\n" + new string(' ', indent * 2 - 2) + "else\n" + new string(' ', indent * 2 - 2) + "{\n" + fullCodefalse + new string(' ', indent * 2 - 2) + "}\n";
+            command = command + fullCodeTrue + new string(' ', indent * 2-2) + "}\n" + new string(' ', indent * 2 - 2) + "else\n" + new string(' ', indent * 2 - 2) + "{\n" + fullCodeFalse + new string(' ', indent * 2 - 2) + "}\n";
 
             return command;
         }

@@ -306,30 +306,30 @@ namespace Structogram.Model
 
                 if (MatchCommand(varPattern) && tmp1[1].Contains(','))
                 {
-                    string[] pparams = tmp1[1].Split(',');
+                    string[] parameters = tmp1[1].Split(',');
 
-                    for (int i = 0; i < pparams.Length;i++ )
+                    for (int i = 0; i < parameters.Length;i++ )
                     {
-                        string pType = "", vType = "";
-                        pparams[i] = pparams[i].Trim();
-                        string[] tmp = pparams[i].Split(' ');
+                        string varType = "", varName = "";
+                        parameters[i] = parameters[i].Trim();
+                        string[] tmp = parameters[i].Split(' ');
 
                         // Parameters that are not exactly "type name" are skipped.
                         if (tmp.Length == 2) { 
                         tmp[0] = tmp[0].Trim();
                         tmp[1] = tmp[1].Trim();
 
-                        pType = tmp[0];
-                        vType = tmp[1];
+                        varType = tmp[0];
+                        varName = tmp[1];
                         if (tmp[1].Contains('['))
                         {
                             int arrayInd = tmp[1].IndexOf("[");
                             string decArrayChrs = tmp[1].Substring(arrayInd, tmp[1].Length - arrayInd);
 
-                            pType = tmp[0] + decArrayChrs;
-                            vType = tmp[1].Substring(0, arrayInd);
+                            varType = tmp[0] + decArrayChrs;
+                            varName = tmp[1].Substring(0, arrayInd);
                         }
-                        if (!variableType.ContainsKey(vType)) variableType.Add(vType, pType);
+                        if (!variableType.ContainsKey(varName)) variableType.Add(varName, varType);
                         }
                     }
                 }
@@ -337,24 +337,24 @@ namespace Structogram.Model
                 {
                     tmp1[1] = tmp1[1].Trim();
                     string[] tmp = tmp1[1].Split(' ');
-                    string pType = "", vType = "";
+                    string varType = "", varName = "";
                     if (tmp.Length == 2)
                     {
                         tmp[0] = tmp[0].Trim();
                         tmp[1] = tmp[1].Trim();
-                        pType = tmp[0];
-                        vType = tmp[1];
+                        varType = tmp[0];
+                        varName = tmp[1];
 
                         if (tmp[1].Contains('['))
                         {
                             int arrayInd = tmp[1].IndexOf("[");
                             string decArrayChrs = tmp[1].Substring(arrayInd, tmp[1].Length - arrayInd);
 
-                            pType = tmp[0] + decArrayChrs;
-                            vType = tmp[1].Substring(0, arrayInd);
+                            varType = tmp[0] + decArrayChrs;
+                            varName = tmp[1].Substring(0, arrayInd);
                         }
 
-                        if (!variableType.ContainsKey(vType)) variableType.Add(vType, pType);
+                        if (!variableType.ContainsKey(varName)) variableType.Add(varName, varType);
                     }
                 }
             }

@@ -82,25 +82,25 @@ namespace Structogram.Model
         /// sibling. A loop is matched by its direct base type, so only direct subclasses of Loop
         /// are descended into.
         /// </summary>
-        public void IterateThroughTree(StructogramModel node, Func<StructogramModel, string> myFunction)
+        public void IterateThroughTree(StructogramModel node, Func<StructogramModel, string> visit)
         {
             if (node != null)
             {
-                myFunction(node);
+                visit(node);
                 if (node.GetType() == typeof(IfElse))
                 {
-                    IterateThroughTree(((IfElse)node).ChildTrue, myFunction);
-                    IterateThroughTree(((IfElse)node).ChildFalse, myFunction);
-                    IterateThroughTree(((IfElse)node).Child, myFunction);
+                    IterateThroughTree(((IfElse)node).ChildTrue, visit);
+                    IterateThroughTree(((IfElse)node).ChildFalse, visit);
+                    IterateThroughTree(((IfElse)node).Child, visit);
                 }
                 else if (node.GetType() == typeof(Sequence))
                 {
-                    IterateThroughTree(((Sequence)node).Child, myFunction);
+                    IterateThroughTree(((Sequence)node).Child, visit);
                 }
                 else if (node.GetType().BaseType == typeof(Loop))
                 {
-                    IterateThroughTree(((Loop)node).Child2, myFunction);
-                    IterateThroughTree(((Loop)node).Child, myFunction);
+                    IterateThroughTree(((Loop)node).Child2, visit);
+                    IterateThroughTree(((Loop)node).Child, visit);
                 }
             }
         }

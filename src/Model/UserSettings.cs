@@ -26,13 +26,13 @@ namespace Structogram.Model
         private bool hint = true;
 
         [System.Xml.Serialization.XmlIgnore]
-        private FontConverter fc = new FontConverter();
+        private FontConverter fontConverter = new FontConverter();
 
         public UserSettings()
         {
             // These are the defaults. LoadSettings replaces them with the saved values when
             // config.xml can be read.
-            fontString = fc.ConvertToString(new Font("Times New Roman", (float)12.0));
+            fontString = fontConverter.ConvertToString(new Font("Times New Roman", (float)12.0));
             fontColorString = ColorTranslator.ToHtml(Color.Black);
             backgroundColorString = ColorTranslator.ToHtml(Color.White);
             highlightColorString = ColorTranslator.ToHtml(Color.CornflowerBlue);
@@ -60,8 +60,8 @@ namespace Structogram.Model
         public Font FontType
         {
             // A new Font is parsed on every get.
-            get { return (Font)fc.ConvertFromString(fontString); }
-            set { fontString = fc.ConvertToString(value); }
+            get { return (Font)fontConverter.ConvertFromString(fontString); }
+            set { fontString = fontConverter.ConvertToString(value); }
         }
 
         [System.Xml.Serialization.XmlIgnore]

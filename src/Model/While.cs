@@ -12,16 +12,16 @@ namespace Structogram.Model
         /// </summary>
         public override string FormatCode(int indent)
         {
-            string parent = "";
+            string fullCode = "";
             command = label;
             string format = FormatLabel(label);
             command = new string(' ', indent * 2) + "while (" + format + ")\n"
                     + new string(' ', indent * 2) + "{\r\n";
             indent++;
-            CreateCode(child2, ref parent, ref indent);
+            CreateCode(child2, ref fullCode, ref indent);
             if (indent == 0)
                 indent = 2;
-            command += parent + new string(' ', indent * 2 - 2) + "}\n";
+            command += fullCode + new string(' ', indent * 2 - 2) + "}\n";
             return command;
         }
     }

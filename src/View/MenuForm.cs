@@ -280,9 +280,9 @@ namespace Structogram.View
         private bool CheckForCondition()
         {
             string input = this.command.Text;
-            string idNum = "[a-zA-Z_][a-zA-Z_0-9]*";
-            string pattern = idNum + "\\s*=\\s*(" + idNum + "|\\d+)\\.\\.(" + idNum + "|\\d+)\\s*\\([-+]?\\d+\\)";
-            string pattern2 = idNum + "\\s*=\\s*(" + idNum + "|\\d+)\\.\\.(" + idNum + "|\\d+)";
+            string identifierPattern = "[a-zA-Z_][a-zA-Z_0-9]*";
+            string pattern = identifierPattern + "\\s*=\\s*(" + identifierPattern + "|\\d+)\\.\\.(" + identifierPattern + "|\\d+)\\s*\\([-+]?\\d+\\)";
+            string pattern2 = identifierPattern + "\\s*=\\s*(" + identifierPattern + "|\\d+)\\.\\.(" + identifierPattern + "|\\d+)";
 
             Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
             Match m = reg.Match(input);

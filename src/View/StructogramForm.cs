@@ -72,7 +72,7 @@ namespace Structogram.View
             this.tree = tree;
             InitializeComponent();
             this.DoubleBuffered= true;
-            FormClosing += Form1_FormClosing;
+            FormClosing += StructogramForm_FormClosing;
             CreateContextMenu();
         }
 
@@ -287,18 +287,18 @@ namespace Structogram.View
         /// </summary>
         public void LoadStructogram()
         {
-            OpenFileDialog saveFileDialog = new OpenFileDialog();
-            saveFileDialog.Filter = "Text Files (.txt)|*.txt";
-            saveFileDialog.FilterIndex = 1;
-            if (saveFileDialog.ShowDialog() == DialogResult.OK)
+            OpenFileDialog openFileDialog = new OpenFileDialog();
+            openFileDialog.Filter = "Text Files (.txt)|*.txt";
+            openFileDialog.FilterIndex = 1;
+            if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 FileIO fileIO = new FileIO();
                 width = 300;
                 Dictionary<int, float> ratios = widthRatios;
-                var result = fileIO.ReadTreeFromFile(saveFileDialog.FileName, ref ratios, ref width);
+                var result = fileIO.ReadTreeFromFile(openFileDialog.FileName, ref ratios, ref width);
                 if (result != null)
                 {
-                    defaultFileName = saveFileDialog.SafeFileName.Substring(0,saveFileDialog.SafeFileName.Length - 4);
+                    defaultFileName = openFileDialog.SafeFileName.Substring(0,openFileDialog.SafeFileName.Length - 4);
                     this.splitContainer.SplitterDistance = width;
                     tree = result;
                     // Maxid is the largest ID found in the file, so the next inserted node starts
@@ -319,7 +319,7 @@ namespace Structogram.View
         /// <summary>
         /// Bezáráskor elmenti a beállításokat, és mentetlen struktogram esetén rákérdez a mentésre.
         /// </summary> 
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void StructogramForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // FileIO.SaveSettings writes the settings on every user-initiated close, even if the
             // close is then cancelled. Close requests from any other source are always cancelled.
@@ -576,7 +576,7 @@ namespace Structogram.View
         /// <summary>
         /// Ablakméretezéskor a tároló szélességének igazítása.
         /// </summary>
-        private void Form1_Resize(object sender, EventArgs e)
+        private void StructogramForm_Resize(object sender, EventArgs e)
         {
             // The container follows the form width. It is null until the editor view has been
             // built.
@@ -669,7 +669,7 @@ namespace Structogram.View
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.Cornsilk;
             this.ClientSize = new System.Drawing.Size(800, 600);
-            this.Resize += new System.EventHandler(this.Form1_Resize);
+            this.Resize += new System.EventHandler(this.StructogramForm_Resize);
             this.Controls.Add(pictureBox2);
             this.Controls.Add(pictureBox1);
             this.Controls.Add(this.newStructogramButton);
@@ -862,18 +862,17 @@ namespace Structogram.View
                 // This stretches the shorter branch's rows so both branches end at the same
                 // height. For example, with a true depth of 4, a false depth of 2 and a height of
                 // 25, the result is 4 * 25 / 2 = 50.
-                leftHeight = (childTrueDepth * height) / childFalseDepth;
+                rightHeight = (childTrueDepth * height) / childFalseDepth;
             }
             else if (childFalseDepth > childTrueDepth)
             {
-                rightHeight = (childFalseDepth * height) / childTrueDepth;
+                leftHeight = (childFalseDepth * height) / childTrueDepth;
             }
-            // The names cross over here: the stretched leftHeight is later passed to the false
-            // branch and rightHeight to the true branch.
-            this.heightL = rightHeight;
-            this.heightR = leftHeight;
+            // The true branch is drawn on the left and the false branch on the right.
+            this.heightL = leftHeight;
+            this.heightR = rightHeight;
             
-            float trufFalseRatio = 0;
+            float ratio = 0;
             float leftWidth;
             float rightWidth;
             // The ratio stays 0 when the node has no entry in widthRatios.
@@ -881,23 +880,22 @@ namespace Structogram.View
             {
                 if (item.Key == node.ID)
                 {
-                    trufFalseRatio = item.Value;
+                    ratio = item.Value;
                 }
             }
 
-            button.TrueFalseRatio = trufFalseRatio;
+            button.TrueFalseRatio = ratio;
 
-            // The true branch takes trufFalseRatio percent of the width and the false branch takes
-            // the rest. With 300 and 60 that is 180 and 120, and the false branch starts at x +
-            // 180.
-            leftWidth = buttonWidth * (100 - trufFalseRatio) / 100;
-            rightWidth = buttonWidth * trufFalseRatio / 100;
+            // The true branch takes ratio percent of the width and the false branch takes the
+            // rest. With 300 and 60 that is 180 and 120, and the false branch starts at x + 180.
+            rightWidth = buttonWidth * (100 - ratio) / 100;
+            leftWidth = buttonWidth * ratio / 100;
 
 
-            AddNewButton(((IfElse)node).ChildTrue, inIf, rightHeight, (buttonWidth * (trufFalseRatio) / 100), new Tuple<float, float>(startPoint.Item1, startPoint.Item2 + height));
+            AddNewButton(((IfElse)node).ChildTrue, inIf, leftHeight, leftWidth, new Tuple<float, float>(startPoint.Item1, startPoint.Item2 + height));
             // The false branch's width is computed from the truncated true width, so the two
             // widths together cover the full buttonWidth.
-            AddNewButton(((IfElse)node).ChildFalse, inIf, leftHeight, buttonWidth - (int)(rightWidth), new Tuple<float, float>(startPoint.Item1 + rightWidth, startPoint.Item2 + height));
+            AddNewButton(((IfElse)node).ChildFalse, inIf, rightHeight, buttonWidth - (int)(leftWidth), new Tuple<float, float>(startPoint.Item1 + leftWidth, startPoint.Item2 + height));
 
         }
 
