@@ -202,14 +202,14 @@ namespace Structogram.Model
             StructogramModel node = null;
             if (lines[id][1].Equals("Sequence"))
             {
-                node = new Sequence(id) as StructogramModel;
+                node = new Sequence(id);
                 node.Label = lines[id][2];
                 node.Label = Regex.Replace(node.Label, sSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
             }
             else if (lines[id][1].Equals("IfElse"))
             {
-                node = new IfElse(id) as StructogramModel;
+                node = new IfElse(id);
                 node.Label = lines[id][2];
                 node.Label = Regex.Replace(node.Label, sSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
@@ -218,7 +218,7 @@ namespace Structogram.Model
             }
             else if (lines[id][1].Equals("While"))
             {
-                node = new While(id) as StructogramModel;
+                node = new While(id);
                 node.Label = lines[id][2];
                 node.Label = Regex.Replace(node.Label, sSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
@@ -226,7 +226,7 @@ namespace Structogram.Model
             }
             else if (lines[id][1].Equals("DoWhile"))
             {
-                node = new DoWhile(id) as StructogramModel;
+                node = new DoWhile(id);
                 node.Label = lines[id][2];
                 node.Label = Regex.Replace(node.Label, sSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
@@ -234,7 +234,7 @@ namespace Structogram.Model
             }
             else if (lines[id][1].Equals("For"))
             {
-                node = new For(id) as StructogramModel;
+                node = new For(id);
                 node.Label = lines[id][2];
                 node.Label = Regex.Replace(node.Label, sSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Structogram.Model;
 
 namespace Structogram.Model
 {
@@ -91,16 +90,16 @@ namespace Structogram.Model
                 {
                     IterateThroughTree(((IfElse)node).ChildTrue, visit);
                     IterateThroughTree(((IfElse)node).ChildFalse, visit);
-                    IterateThroughTree(((IfElse)node).Child, visit);
+                    IterateThroughTree(node.Child, visit);
                 }
                 else if (node.GetType() == typeof(Sequence))
                 {
-                    IterateThroughTree(((Sequence)node).Child, visit);
+                    IterateThroughTree(node.Child, visit);
                 }
                 else if (node.GetType().BaseType == typeof(Loop))
                 {
                     IterateThroughTree(((Loop)node).Child2, visit);
-                    IterateThroughTree(((Loop)node).Child, visit);
+                    IterateThroughTree(node.Child, visit);
                 }
             }
         }
@@ -121,16 +120,16 @@ namespace Structogram.Model
                     TreeDepth(((IfElse)node).ChildTrue, ref max);
                     TreeDepth(((IfElse)node).ChildFalse, ref max2);
                     depth += Math.Max(max, max2);
-                    TreeDepth(((IfElse)node).Child, ref depth);
+                    TreeDepth(node.Child, ref depth);
                 }
                 else if (node.GetType() == typeof(Sequence))
                 {
-                    TreeDepth(((Sequence)node).Child, ref depth);
+                    TreeDepth(node.Child, ref depth);
                 }
                 else if (node.GetType().BaseType == typeof(Loop))
                 {
                     TreeDepth(((Loop)node).Child2, ref depth);
-                    TreeDepth(((Loop)node).Child, ref depth);
+                    TreeDepth(node.Child, ref depth);
                 }
             }
         }
@@ -364,16 +363,16 @@ namespace Structogram.Model
                     {
                         DeleteNode(id, ((IfElse)node).ChildTrue);
                         DeleteNode(id, ((IfElse)node).ChildFalse);
-                        DeleteNode(id, ((IfElse)node).Child);
+                        DeleteNode(id, node.Child);
                     }
                     else if (node.GetType() == typeof(Sequence))
                     {
-                        DeleteNode(id, ((Sequence)node).Child);
+                        DeleteNode(id, node.Child);
                     }
                     else if (node.GetType().BaseType == typeof(Loop))
                     {
                         DeleteNode(id, ((Loop)node).Child2);
-                        DeleteNode(id, ((Loop)node).Child);
+                        DeleteNode(id, node.Child);
                     }
                 }
             }

@@ -32,7 +32,7 @@ namespace Structogram.Model
         {
             // These are the defaults. LoadSettings replaces them with the saved values when
             // config.xml can be read.
-            fontString = fontConverter.ConvertToString(new Font("Times New Roman", (float)12.0));
+            fontString = fontConverter.ConvertToString(new Font("Times New Roman", 12F));
             fontColorString = ColorTranslator.ToHtml(Color.Black);
             backgroundColorString = ColorTranslator.ToHtml(Color.White);
             highlightColorString = ColorTranslator.ToHtml(Color.CornflowerBlue);

@@ -937,13 +937,13 @@ namespace Structogram.View
                 // is the condition row plus the deeper branch's depth times actualHeight.
                 if (node.GetType() == typeof(IfElse))
                 {
-                    AddIfElse((IfElse)node, inIf, height, childWidth, startPoint);
+                    AddIfElse(node, inIf, height, childWidth, startPoint);
                     int childTrueDepth = 0;
                     int childFalseDepth = 0;
 
-                    ((IfElse)node).TreeDepth(((IfElse)node).ChildTrue, ref childTrueDepth);
+                    node.TreeDepth(((IfElse)node).ChildTrue, ref childTrueDepth);
 
-                    ((IfElse)node).TreeDepth(((IfElse)node).ChildFalse, ref childFalseDepth);
+                    node.TreeDepth(((IfElse)node).ChildFalse, ref childFalseDepth);
 
                     if (childTrueDepth > childFalseDepth)
                     {
@@ -957,7 +957,7 @@ namespace Structogram.View
                 }
                 else if (node.GetType() == typeof(Sequence))
                 {
-                    AddSequence((Sequence)node, inIf, height, childWidth, startPoint);
+                    AddSequence(node, inIf, height, childWidth, startPoint);
                     startPoint = new Tuple<float, float>(startPoint.Item1, startPoint.Item2 + actualHeight);
                 }
                 else if (node.GetType().BaseType == typeof(Loop))
@@ -965,7 +965,7 @@ namespace Structogram.View
                     AddLoop(node, inIf, height, childWidth, startPoint);
                     int childDepth = 0;
 
-                    ((Loop)node).TreeDepth(((Loop)node).Child2, ref childDepth);
+                    node.TreeDepth(((Loop)node).Child2, ref childDepth);
 
                     // A loop advances by its condition row plus its body depth times actualHeight.
                     startPoint = new Tuple<float, float>(startPoint.Item1, startPoint.Item2 + childDepth * actualHeight + actualHeight);
@@ -1040,9 +1040,9 @@ namespace Structogram.View
                             int childTrueDepth = 0;
                             int childFalseDepth = 0;
 
-                            ((IfElse)node).TreeDepth(((IfElse)node).ChildTrue, ref childTrueDepth);
+                            node.TreeDepth(((IfElse)node).ChildTrue, ref childTrueDepth);
 
-                            ((IfElse)node).TreeDepth(((IfElse)node).ChildFalse, ref childFalseDepth);
+                            node.TreeDepth(((IfElse)node).ChildFalse, ref childFalseDepth);
 
                             if (childTrueDepth > childFalseDepth)
                             {
@@ -1061,7 +1061,7 @@ namespace Structogram.View
                             AddLoop(node, 0, this.buttonHeight, this.width, startPoint);
                             int childDepth = 0;
 
-                            ((Loop)node).TreeDepth(((Loop)node).Child2, ref childDepth);
+                            node.TreeDepth(((Loop)node).Child2, ref childDepth);
 
                             startPoint = new Tuple<float, float>(startPoint.Item1, startPoint.Item2 + childDepth * this.buttonHeight + this.buttonHeight);
                         }
