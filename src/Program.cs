@@ -16,10 +16,8 @@ namespace Structogram
             // The root sequence is labelled ROOT and gets one empty child sequence. Stored
             // settings are loaded before the form is built, so the form starts from them.
             StructogramModel structogram = new Sequence(0);
-            structogram.ID = 0;
             structogram.Label = "ROOT";
-            StructogramModel child = new Sequence(0);
-            child.ID = 2;
+            StructogramModel child = new Sequence(2);
             child.Label = "";
             structogram.Child = child;
 

@@ -10,8 +10,6 @@ namespace Structogram.Model
         public override string FormatCode(int indent)
         {
             string fullCode = "";
-            command = label;
-    
             string code = FormatLabel(label);
             command = new string(' ', indent * 2) + "do\n" + new string(' ', indent * 2) + "{\n";
             indent++;

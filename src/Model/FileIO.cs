@@ -47,9 +47,6 @@ namespace Structogram.Model
             // each node.
             tree.IterateThroughTree(tree, new Func<StructogramModel, string>(WriteNode));
             fileWriter.Close();
-            // This only replaces the local parameter, so the caller's dictionary is left
-            // unchanged.
-            widthRatios = new Dictionary<int, float>();
         }
 
         /// <summary>
@@ -60,9 +57,8 @@ namespace Structogram.Model
         {
             // Semicolons in the label are swapped for this character so they don't split the
             // fields; CreateChild swaps them back.
-            char substitute = '\u00c8';
-            string sSubstitute = substitute.ToString();
-            string label = Regex.Replace(node.Label, ";", sSubstitute);
+            string substitute = "\u00c8";
+            string label = Regex.Replace(node.Label, ";", substitute);
 
             // The exact-type checks mean a node whose type is not listed writes no line at all.
             if (node.GetType() == typeof(Sequence))
@@ -196,22 +192,21 @@ namespace Structogram.Model
                 return null;
             }
 
-            char substitute = '\u00c8';
-            string sSubstitute = substitute.ToString();
+            string substitute = "\u00c8";
 
             StructogramModel node = null;
             if (lines[id][1].Equals("Sequence"))
             {
                 node = new Sequence(id);
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, sSubstitute, ";");
+                node.Label = Regex.Replace(node.Label, substitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
             }
             else if (lines[id][1].Equals("IfElse"))
             {
                 node = new IfElse(id);
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, sSubstitute, ";");
+                node.Label = Regex.Replace(node.Label, substitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
                 (node as IfElse).ChildTrue = CreateChild(int.Parse(lines[id][4]));
                 (node as IfElse).ChildFalse = CreateChild(int.Parse(lines[id][5]));
@@ -220,7 +215,7 @@ namespace Structogram.Model
             {
                 node = new While(id);
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, sSubstitute, ";");
+                node.Label = Regex.Replace(node.Label, substitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
                 (node as While).Child2 = CreateChild(int.Parse(lines[id][4]));
             }
@@ -228,7 +223,7 @@ namespace Structogram.Model
             {
                 node = new DoWhile(id);
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, sSubstitute, ";");
+                node.Label = Regex.Replace(node.Label, substitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
                 (node as DoWhile).Child2 = CreateChild(int.Parse(lines[id][4]));
             }
@@ -236,7 +231,7 @@ namespace Structogram.Model
             {
                 node = new For(id);
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, sSubstitute, ";");
+                node.Label = Regex.Replace(node.Label, substitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
                 (node as For).Child2 = CreateChild(int.Parse(lines[id][4]));
             }

@@ -40,7 +40,6 @@ namespace Structogram.Model
             string varArrayTypePattern = @"[a-z]+\s+" + varArrayPattern + @"\s*$";
             string multiVarArrayTypePattern = @"[a-z]+\s+" + varArrayPattern + @"\s*(,\s*" + varArrayPattern + ")+$";
 
-            string ret;
             if (MatchCommand(varAssignPattern))
             {
                 string[] tmp = command.Split('=');
@@ -165,8 +164,6 @@ namespace Structogram.Model
                     retStr = tmp[0] + " ";
                 }
                 tmp[1] = command.Substring(typeIndex + 1, command.Length - typeIndex - 1);
-                // The result of this call is discarded, so names are trimmed one by one below.
-                Regex.Replace(tmp[1], "\\s+", "");
                 string[] varNames = tmp[1].Split(',');
                 for (int i = 0; i < varNames.Length; i++)
                 {
@@ -226,7 +223,6 @@ namespace Structogram.Model
                 string retStr = "";
                 retStr = tmp[0] + " ";
                 tmp[1] = command.Substring(typeIndex + 1, command.Length - typeIndex - 1);
-                Regex.Replace(tmp[1], "\\s+", "");
 
                 string[] varNames = tmp[1].Split(',');
                 for (int i = 0; i < varNames.Length; i++)
@@ -262,9 +258,8 @@ namespace Structogram.Model
 
                 if (!variableType.ContainsKey(tmp[1])) variableType.Add(tmp[1], varType);
             }
-            ret = command;
             // Every statement is indented and ends with ";".
-            command = new string(' ', indent * 2) + ret + ";\n";
+            command = new string(' ', indent * 2) + command + ";\n";
             return command;
         }
         /// <summary>

@@ -42,8 +42,7 @@ namespace Structogram.Model
         }
 
         /// <summary>
-        /// Setting Child also makes this node the new child's parent. The inner check compares
-        /// value with itself, so child.child is assigned to its own value and nothing changes.
+        /// Setting Child also makes this node the new child's parent.
         /// </summary>
         public StructogramModel Child
         {
@@ -54,10 +53,6 @@ namespace Structogram.Model
                 if (child != null)
                 {
                     child.Parent = this;
-                    if (value != null)
-                    {
-                        child.child = value.child;
-                    }
                 }
             }
         }

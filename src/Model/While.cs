@@ -13,7 +13,6 @@ namespace Structogram.Model
         public override string FormatCode(int indent)
         {
             string fullCode = "";
-            command = label;
             string format = FormatLabel(label);
             command = new string(' ', indent * 2) + "while (" + format + ")\n"
                     + new string(' ', indent * 2) + "{\r\n";

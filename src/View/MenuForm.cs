@@ -58,7 +58,6 @@ namespace Structogram.View
                 // The track bar range is 0..100, so the block's ratio must lie in that range or
                 // setting Value throws.
                 this.trackBar.Value = (int)this.button.TrueFalseRatio;
-                this.model.Type = Enums.Types.If_Else;
             }
             else
             {

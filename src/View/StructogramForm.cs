@@ -30,8 +30,6 @@ namespace Structogram.View
         private StructogramButton button;
 
         private int width = 300;
-        private int trueFalseRatio;
-        private int trueFalseRatio2;
         /// <summary>
         /// id is the counter for node IDs. IDs 0 to 2 are taken by the ROOT, the header and the
         /// first sequence.
@@ -41,7 +39,6 @@ namespace Structogram.View
         private int buttonHeight = 25;
         private string defaultFileName = "struktogram1";
         private Dictionary<int, float> widthRatios = new Dictionary<int, float>();
-        Panel tmpPanel = new Panel();
 
         private System.ComponentModel.IContainer components = null;
         private Button newStructogramButton;
@@ -55,8 +52,6 @@ namespace Structogram.View
         private int headerHeight = 39;
         private ContextMenu contextMenu;
         private Panel panel = new Panel();
-        private float heightL;
-        private float heightR;
         private float actualHeight;
 
         /// <summary>
@@ -103,14 +98,10 @@ namespace Structogram.View
                             id += 1;
                             break;
                         case Enums.Types.If_Else:
-                            trueFalseRatio = menuModel.TrueFalseRatio; 
-                            // This is the complement of the true-branch percentage; for example,
-                            // 60 gives 40.
-                            trueFalseRatio2 = 100 - trueFalseRatio;
                             // The key id + 1 is the ID the new branch node was just given.
                             // AddIfElse finds its split ratio by matching this key against
                             // node.ID.
-                            widthRatios.Add(id + 1, trueFalseRatio);
+                            widthRatios.Add(id + 1, menuModel.TrueFalseRatio);
                             id += 3;
                             break;
                         case Enums.Types.While:
@@ -385,10 +376,6 @@ namespace Structogram.View
 
             if(settingsForm.Changed)
             {
-                this.width = 300;
-                // PaintTree recomputes buttonHeight from the font size, so the new font is what
-                // decides the final row height.
-                this.buttonHeight = 40;
                 PaintTree(start); 
             }
         }
@@ -518,7 +505,6 @@ namespace Structogram.View
                 }));
                 SetupMenu();
                 PaintTree(start);
-                saved = true;
                 panel.Controls.Add(splitContainer);
                 this.Controls.Add(panel);
                 this.BackColor = Color.DarkGray;
@@ -869,12 +855,9 @@ namespace Structogram.View
                 leftHeight = (childFalseDepth * height) / childTrueDepth;
             }
             // The true branch is drawn on the left and the false branch on the right.
-            this.heightL = leftHeight;
-            this.heightR = rightHeight;
             
             float ratio = 0;
             float leftWidth;
-            float rightWidth;
             // The ratio stays 0 when the node has no entry in widthRatios.
             foreach (var item in widthRatios)
             {
@@ -888,7 +871,6 @@ namespace Structogram.View
 
             // The true branch takes ratio percent of the width and the false branch takes the
             // rest. With 300 and 60 that is 180 and 120, and the false branch starts at x + 180.
-            rightWidth = buttonWidth * (100 - ratio) / 100;
             leftWidth = buttonWidth * ratio / 100;
 
 
