@@ -7,8 +7,9 @@ using System.Windows.Forms;
 namespace Structogram.View
 {
     /// <summary>
-    /// Draws one diagram block. Type 0 is a plain box, 1 a two-way branch and 2 a header; any other
-    /// value draws nothing. The side widths set the border thickness of each edge.
+    /// Draws one diagram block. The type is one of StructogramForm's kinds: SEQUENCE draws a plain
+    /// box, IFELSE a two-way branch and HEADER a header; any other value draws nothing. The side
+    /// widths set the border thickness of each edge.
     /// </summary>
     public class StructogramButton : Control
     {
@@ -33,15 +34,15 @@ namespace Structogram.View
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            if(this.type == 0)
+            if(this.type == StructogramForm.SEQUENCE)
             {
                 DrawSequence(e);
             }
-            else if(this.type == 1)
+            else if(this.type == StructogramForm.IFELSE)
             {
                 DrawIfElse(e);
             }
-            else if(this.type == 2)
+            else if(this.type == StructogramForm.HEADER)
             {
                 DrawHeader(e);
             }

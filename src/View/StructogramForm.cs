@@ -12,8 +12,7 @@ namespace Structogram.View
     public class StructogramForm : Form
     {
         /// <summary>
-        /// These values are passed to StructogramButton as the button kind. SEQUENCE, which is 0,
-        /// also serves as the top-level nesting value for inIf.
+        /// These values are passed to StructogramButton as the button kind.
         /// </summary>
         public const int SEQUENCE = 0;
         public const int IFELSE = 1;
@@ -713,7 +712,7 @@ namespace Structogram.View
 
             // At top level (inIf == 0), rows always use the standard button height. Inside a
             // branch, the height passed in is kept so stretched rows fill the branch.
-            if (inIf == SEQUENCE)
+            if (inIf == 0)
             {
                 height = this.buttonHeight;
             }
@@ -754,9 +753,9 @@ namespace Structogram.View
             // fills the left side.
             if (node.GetType() == typeof(DoWhile))
             {
-                main = new StructogramButton(0, 1, 1, 1, 0, Enums.Types.Do_While);
+                main = new StructogramButton(0, 1, 1, 1, SEQUENCE, Enums.Types.Do_While);
 
-                button = new StructogramButton(1, 1, 0, 1, 0, Enums.Types.Sequence);
+                button = new StructogramButton(1, 1, 0, 1, SEQUENCE, Enums.Types.Sequence);
 
                 AddNewButton(((Loop)node).Child2,inIf,height,buttonWidth - buttonHeight,new Tuple<float,float>(startPoint.Item1 + buttonHeight,startPoint.Item2));
 
@@ -776,16 +775,16 @@ namespace Structogram.View
                 // it.
                 if(node.GetType() == typeof(While))
                 {
-                    main = new StructogramButton(1, 1, 0, 1, 0, Enums.Types.While);
+                    main = new StructogramButton(1, 1, 0, 1, SEQUENCE, Enums.Types.While);
                 }
                 else
                 {
-                    main = new StructogramButton(1, 1, 0, 1, 0, Enums.Types.For);
+                    main = new StructogramButton(1, 1, 0, 1, SEQUENCE, Enums.Types.For);
                 }
 
                 SetupButton(main, width, height, true, startPoint);
 
-                button = new StructogramButton(0, 1, 1, 1, 0, Enums.Types.Sequence);
+                button = new StructogramButton(0, 1, 1, 1, SEQUENCE, Enums.Types.Sequence);
 
                 AddNewButton(((Loop)node).Child2,inIf,height,buttonWidth - buttonHeight,new Tuple<float,float>(startPoint.Item1 + buttonHeight,startPoint.Item2 + height));
 
@@ -814,7 +813,7 @@ namespace Structogram.View
         /// </summary>
         public void AddIfElse(StructogramModel node, int inIf, float height, float buttonWidth, Tuple<float, float> startPoint)
         {
-            if (inIf == SEQUENCE)
+            if (inIf == 0)
             {
                 height = this.buttonHeight;
             }
