@@ -319,9 +319,9 @@ namespace Structogram.Model
                         if (tmp[1].Contains('['))
                         {
                             int arrayInd = tmp[1].IndexOf("[");
-                            string decArrayChrs = tmp[1].Substring(arrayInd, tmp[1].Length - arrayInd);
+                            string declArrayType = tmp[1].Substring(arrayInd, tmp[1].Length - arrayInd);
 
-                            varType = tmp[0] + decArrayChrs;
+                            varType = tmp[0] + declArrayType;
                             varName = tmp[1].Substring(0, arrayInd);
                         }
                         if (!variableType.ContainsKey(varName)) variableType.Add(varName, varType);
@@ -343,9 +343,9 @@ namespace Structogram.Model
                         if (tmp[1].Contains('['))
                         {
                             int arrayInd = tmp[1].IndexOf("[");
-                            string decArrayChrs = tmp[1].Substring(arrayInd, tmp[1].Length - arrayInd);
+                            string declArrayType = tmp[1].Substring(arrayInd, tmp[1].Length - arrayInd);
 
-                            varType = tmp[0] + decArrayChrs;
+                            varType = tmp[0] + declArrayType;
                             varName = tmp[1].Substring(0, arrayInd);
                         }
 

@@ -393,7 +393,7 @@ namespace Structogram.View
             this.ClientSize = new System.Drawing.Size(300, 400);
             this.Load += new System.EventHandler(this.Form_Load);
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Name = "MenuView";
+            this.Name = "MenuForm";
             this.Text = "Menü";
             this.ResumeLayout(false);
         }

@@ -669,7 +669,7 @@ namespace Structogram.View
             this.ResumeLayout(false);
 
         }
-
+        #endregion
 
         public void SetupContainer()
         {
@@ -1251,6 +1251,5 @@ namespace Structogram.View
             get { return id; }
             set { id = value; }
         }
-        #endregion
     }
 }
