@@ -15,7 +15,7 @@ namespace Structogram.Model
             string fullCode = "";
             string format = FormatLabel(label);
             command = new string(' ', indent * 2) + "while (" + format + ")\n"
-                    + new string(' ', indent * 2) + "{\r\n";
+                    + new string(' ', indent * 2) + "{\n";
             indent++;
             CreateCode(child2, ref fullCode, ref indent);
             if (indent == 0)
