@@ -20,6 +20,10 @@ namespace Structogram.Model
         private StreamReader fileReader;
         private string[][] lines;
         private int maxid;
+        /// <summary>
+        /// Semicolons in labels are saved as this character so they don't split the fields.
+        /// </summary>
+        private const string SemicolonSubstitute = "\u00c8";
 
         public int Maxid { get { return maxid; } }
 
@@ -55,10 +59,8 @@ namespace Structogram.Model
         /// </summary>
         public string WriteNode(StructogramModel node)
         {
-            // Semicolons in the label are swapped for this character so they don't split the
-            // fields; CreateChild swaps them back.
-            string substitute = "\u00c8";
-            string label = Regex.Replace(node.Label, ";", substitute);
+            // CreateChild swaps the semicolons back.
+            string label = Regex.Replace(node.Label, ";", SemicolonSubstitute);
 
             // The exact-type checks mean a node whose type is not listed writes no line at all.
             if (node.GetType() == typeof(Sequence))
@@ -142,17 +144,15 @@ namespace Structogram.Model
                 if (lines[0] != null)
                 {
                     tree = new Sequence(0);
-                    tree.Label = Regex.Replace(lines[0][2], "\u00c8", ";");
+                    tree.Label = Regex.Replace(lines[0][2], SemicolonSubstitute, ";");
                     tree.Child = CreateChild(int.Parse(lines[0][3]));
                 }
                 else
                 {
                     tree = new Sequence(1);
-                    tree.Label = Regex.Replace(lines[1][2], "\u00c8", ";");
+                    tree.Label = Regex.Replace(lines[1][2], SemicolonSubstitute, ";");
                     tree.Child = CreateChild(int.Parse(lines[1][3]));
                 }
-
-                fileReader.Close();
             }
             catch (Exception)
             {
@@ -192,21 +192,19 @@ namespace Structogram.Model
                 return null;
             }
 
-            string substitute = "\u00c8";
-
             StructogramModel node = null;
             if (lines[id][1].Equals("Sequence"))
             {
                 node = new Sequence(id);
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, substitute, ";");
+                node.Label = Regex.Replace(node.Label, SemicolonSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
             }
             else if (lines[id][1].Equals("IfElse"))
             {
                 node = new IfElse(id);
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, substitute, ";");
+                node.Label = Regex.Replace(node.Label, SemicolonSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
                 (node as IfElse).ChildTrue = CreateChild(int.Parse(lines[id][4]));
                 (node as IfElse).ChildFalse = CreateChild(int.Parse(lines[id][5]));
@@ -215,7 +213,7 @@ namespace Structogram.Model
             {
                 node = new While(id);
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, substitute, ";");
+                node.Label = Regex.Replace(node.Label, SemicolonSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
                 (node as While).Child2 = CreateChild(int.Parse(lines[id][4]));
             }
@@ -223,7 +221,7 @@ namespace Structogram.Model
             {
                 node = new DoWhile(id);
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, substitute, ";");
+                node.Label = Regex.Replace(node.Label, SemicolonSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
                 (node as DoWhile).Child2 = CreateChild(int.Parse(lines[id][4]));
             }
@@ -231,7 +229,7 @@ namespace Structogram.Model
             {
                 node = new For(id);
                 node.Label = lines[id][2];
-                node.Label = Regex.Replace(node.Label, substitute, ";");
+                node.Label = Regex.Replace(node.Label, SemicolonSubstitute, ";");
                 node.Child = CreateChild(int.Parse(lines[id][3]));
                 (node as For).Child2 = CreateChild(int.Parse(lines[id][4]));
             }
