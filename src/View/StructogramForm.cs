@@ -988,7 +988,6 @@ namespace Structogram.View
                     this.SuspendLayout();
                     // The old buttons are disposed, not only removed, so their handles are freed.
                     while (this.splitContainer.Panel1.Controls.Count > 0) this.splitContainer.Panel1.Controls[0].Dispose();
-                    this.splitContainer.Panel1.Controls.Clear();
                     // The container stays hidden while all its buttons are removed and recreated,
                     // and is shown again after the loop.
                     this.splitContainer.Visible = false;
